@@ -166,11 +166,11 @@ public class Player : MonoBehaviour
         // outside are pushed back onto the edge.
         if (Math.Sqrt(Math.Pow(transform.position.x, 2) + Math.Pow(transform.position.z, 2)) > 20)
         {   //security for avoid player go out of the delimited zone
-            transform.position = 20 * Vector3.Normalize(transform.position);
+            transform.position = 20 * Vector3.Normalize(new Vector3(transform.position.x, 0, transform.position.z)) + new Vector3(0, transform.position.y, 0);
         }
         if (Math.Sqrt(Math.Pow(transform.position.x, 2) + Math.Pow(transform.position.z, 2)) < 4)
         {
-            transform.position = 4 * Vector3.Normalize(transform.position);
+            transform.position = 4 * Vector3.Normalize(new Vector3(transform.position.x, 0, transform.position.z)) + new Vector3(0, transform.position.y, 0);
         }
 
         if (Input.GetKey(KeyCode.Q)) { }
