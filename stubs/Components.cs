@@ -141,7 +141,6 @@ namespace UnityEngine
                 if (!ownMaterial)
                 {
                     sharedMaterial = (Material)sharedMaterial.Copy();
-                    sharedMaterial.name += " (Instance)";
                     ownMaterial = true;
                 }
                 return sharedMaterial;

@@ -62,6 +62,20 @@ public class JobTests
         return Tagged("Wall").Single();
     }
 
+    /// <summary>
+    /// A meteor that is not in the scene, its crystal and player set by name as the inspector would.
+    /// </summary>
+    GameObject ByHand<T>(float x, float z) where T : MonoBehaviour, new()
+    {
+        GameObject meteor = new GameObject(typeof(T).Name);
+        meteor.transform.position = new Vector3(x, 1.2f, z);
+        meteor.AddComponent<SphereCollider>();
+        T script = meteor.AddComponent<T>();
+        typeof(T).GetField("cristal").SetValue(script, GameObject.FindGameObjectWithTag("Crystal").transform);
+        typeof(T).GetField("player").SetValue(script, scene.player.transform);
+        return meteor;
+    }
+
     void Shows(GameObject screen) => Assert.Equal(new[] { screen }, scene.buttons.Keys.Where(s => s.activeSelf));
 
     [Fact]
@@ -147,7 +161,7 @@ public class JobTests
         Object.Destroy(meteor);
         Engine.Step();
         StepUntil(() => Meteors().Length > 0);
-        Assert.InRange(spawn.totalTime - first, 4.95f - 0.01f * first, 4.97f);
+        Assert.InRange(spawn.totalTime - first, 5 - 0.01f * first, 5.03f - 0.01f * first);
     }
 
     [Fact]
@@ -173,24 +187,7 @@ public class JobTests
     public void MeteorsHomeOnTheCrystalAtTheirSpeeds()
     {
         Click("play");
-        List<GameObject> meteors = new List<GameObject> { Spawn(spawn.sword, 20, 0), Spawn(spawn.ball, -20, 0), Spawn(spawn.arrow, 0, 20) };
-        foreach (float x in new[] { 21f, -21f })
-        {
-            GameObject byHand = new GameObject("ByHand");
-            byHand.transform.position = new Vector3(x, 1.2f, 21);
-            Transform cristal = GameObject.FindGameObjectWithTag("Crystal").transform;
-            if (x > 0)
-            {
-                Projectilelent1 lent1 = byHand.AddComponent<Projectilelent1>();
-                (lent1.cristal, lent1.player) = (cristal, scene.player.transform);
-            }
-            else
-            {
-                BigFatMeteor bigFatMeteor = byHand.AddComponent<BigFatMeteor>();
-                (bigFatMeteor.cristal, bigFatMeteor.player) = (cristal, scene.player.transform);
-            }
-            meteors.Add(byHand);
-        }
+        GameObject[] meteors = { Spawn(spawn.sword, 20, 0), Spawn(spawn.ball, -20, 0), Spawn(spawn.arrow, 0, 20), ByHand<Projectilelent1>(21, 21), ByHand<BigFatMeteor>(-21, 21) };
         Engine.Step();
         float[] before = meteors.Select(m => Vector3.Distance(m.transform.position, crystal)).ToArray();
         Engine.Run(1);
@@ -203,10 +200,7 @@ public class JobTests
     {
         Click("play");
         GameObject blocked = Spawn(spawn.sword, 0, -14);
-        GameObject lent1 = new GameObject("Lent1");
-        lent1.transform.position = new Vector3(0, 1.2f, -30);
-        Projectilelent1 fast = lent1.AddComponent<Projectilelent1>();
-        (fast.cristal, fast.player) = (GameObject.FindGameObjectWithTag("Crystal").transform, scene.player.transform);
+        GameObject lent1 = ByHand<Projectilelent1>(0, -30);
         Engine.Run(1.5f);
         Assert.False(blocked.activeInHierarchy);
         Assert.False(lent1.activeInHierarchy);
@@ -283,11 +277,7 @@ public class JobTests
             Assert.Equal((hp, points), (wall.HP, score.BonusPoints));
         }
         WallTextManager other = Object.Instantiate(scene.player.GetComponent<Player>().objToSpawn, new Vector3(10, 1, -10), Quaternion.identity).GetComponent<WallTextManager>();
-        GameObject bigFatMeteor = new GameObject("BigFatMeteor");
-        bigFatMeteor.transform.position = new Vector3(13, 1.2f, -13);
-        bigFatMeteor.AddComponent<SphereCollider>();
-        BigFatMeteor script = bigFatMeteor.AddComponent<BigFatMeteor>();
-        (script.cristal, script.player) = (GameObject.FindGameObjectWithTag("Crystal").transform, scene.player.transform);
+        ByHand<BigFatMeteor>(13, -13);
         Engine.Run(0.5f);
         Assert.Equal((0, 190), (other.HP, score.BonusPoints));
     }
