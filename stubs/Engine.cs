@@ -52,11 +52,8 @@ namespace UnityEngine
 
         public static void Step()
         {
+            Awaken(Scene());
             List<Component> scripts = Scene().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList<Component>();
-            foreach (Component script in scripts.Where(s => !s.awoken && s.gameObject.activeInHierarchy))
-            {
-                Awaken(script);
-            }
             foreach (Component script in scripts.Where(s => s.awoken && !s.started && s.gameObject.activeInHierarchy))
             {
                 script.started = true;
@@ -84,11 +81,20 @@ namespace UnityEngine
             return roots.ToList().SelectMany(root => root.Tree());
         }
 
-        internal static void Awaken(Component script)
+        /// <summary>
+        /// Awake and OnEnable for the scripts of these objects that are active and not yet awake.
+        /// </summary>
+        internal static void Awaken(IEnumerable<GameObject> objects)
         {
-            script.awoken = true;
-            Send(script, "Awake");
-            Send(script, "OnEnable");
+            foreach (Component script in objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+            {
+                if (!script.awoken && script.gameObject.activeInHierarchy)
+                {
+                    script.awoken = true;
+                    Send(script, "Awake");
+                    Send(script, "OnEnable");
+                }
+            }
         }
 
         /// <summary>

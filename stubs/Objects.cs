@@ -22,13 +22,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.roots.Add(copy);
-            foreach (Component script in copy.Tree().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
-            {
-                if (script.gameObject.activeInHierarchy)
-                {
-                    Engine.Awaken(script);
-                }
-            }
+            Engine.Awaken(copy.Tree());
             return copy;
         }
 
