@@ -16,8 +16,8 @@ public class EmissionControl : MonoBehaviour
             SwitchOffEmissive(matEmissive);
         }
         
-        // Sets emissiveIsOn back to true, so the next Update switches emission on again.
-        emissiveIsOn = true;
+        // Keeps emission off, so the next Update does not switch it on again.
+        emissiveIsOn = false;
     }
 
     void Update()
@@ -47,9 +47,6 @@ public class EmissionControl : MonoBehaviour
     {
         if (matEmissive != null)
         {
-            // Each call creates a new copy under this transform, every frame, while the keyword is
-            // set on the shared material.
-            Instantiate(matEmissive, transform);
             matEmissive.DisableKeyword("_EMISSION");
         }
     }
@@ -58,7 +55,6 @@ public class EmissionControl : MonoBehaviour
     {
         if (matEmissive != null)
         {
-            Instantiate(matEmissive, transform);
             matEmissive.EnableKeyword("_EMISSION");
         }
     }

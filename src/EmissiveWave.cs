@@ -25,7 +25,7 @@ public class EmissiveWave: MonoBehaviour
         if (bloom != null)
         {
             // Calculate the fluctuating intensity using a sine wave
-            float intensity = Mathf.Lerp(minIntensity, maxIntensity, Mathf.Sin(Time.time * fluctuationSpeed)+0.5f);
+            float intensity = Mathf.Lerp(minIntensity, maxIntensity, Mathf.Sin(Time.time * fluctuationSpeed) * 0.5f + 0.5f);
 
             // Set the Bloom effect intensity
             bloom.intensity.value = intensity;

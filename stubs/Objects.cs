@@ -8,17 +8,10 @@ namespace UnityEngine
     {
         public string name;
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            // Only Materials are passed here, and they take no parent.
-            T copy = (T)original.Copy();
-            copy.name = original.name + "(Clone)";
-            return copy;
-        }
-
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject copy = Instantiate(original, null);
+            GameObject copy = (GameObject)original.Copy();
+            copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.roots.Add(copy);

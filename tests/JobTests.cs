@@ -115,9 +115,8 @@ public class JobTests
     {
         spawn.totalTime = 50;
         Assert.True(scene.Click("play"));
-        Assert.False(scene.crystalGlow.IsKeywordEnabled("_EMISSION"));
         Engine.Step();
-        Assert.True(scene.crystalGlow.IsKeywordEnabled("_EMISSION"));
+        Assert.False(scene.crystalGlow.IsKeywordEnabled("_EMISSION"));
         Shows(scene.game);
         Assert.Equal(crystal, GameObject.FindGameObjectWithTag("Crystal").transform.position);
         Assert.True(spawn.spawnActive);
@@ -456,7 +455,8 @@ public class JobTests
             Engine.Step();
             intensities.Add(scene.bloom.intensity.value);
         }
-        Assert.Equal((1f, 20f), (intensities.Min(), intensities.Max()));
+        Assert.Equal(1f, intensities.Min(), 0.01f);
+        Assert.Equal(20f, intensities.Max(), 0.01f);
     }
 
     [Fact]
