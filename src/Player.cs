@@ -61,7 +61,7 @@ public class Player : MonoBehaviour
             {
                 Charge = 0;
                 // The wall is placed at the player position with no rotation.
-                Instantiate(objToSpawn, transform.position + new Vector3(0, 0, 0), Quaternion.identity);
+                Instantiate(objToSpawn, transform.position, Quaternion.identity);
             }
         }
 
@@ -103,11 +103,11 @@ public class Player : MonoBehaviour
         }
         if (Input.GetKey(KeyCode.S))
         {
-            a = a + (-1);
+            a--;
         }
         if (Input.GetKey(KeyCode.Q))
         {
-            b = b + (-1);
+            b--;
         }
         if (Input.GetKey(KeyCode.D))
         {
