@@ -20,7 +20,6 @@ public class SpawnManager : MonoBehaviour
     public float height = 1.2f; //shpere to spawn = ball.transform.localScale.y/2+0.1
     public bool spawnActive = false;
     public bool onPause = false;
-    float calculatedDelay;
 
     void Start()
     {
@@ -120,7 +119,6 @@ public class SpawnManager : MonoBehaviour
     /// </summary>
     public float delayCalcul(float totalTime)
     {
-        calculatedDelay = 5-0.01f * totalTime;
-        return (calculatedDelay);
+        return 5-0.01f * totalTime;
     }
 }
